@@ -1,0 +1,48 @@
+using UnityEngine;
+using System.Collections;
+
+[System.Serializable]
+public class FadeOut : MonoBehaviour
+{
+	private float speed = 3; 
+	private bool go;
+	
+	/// <summary>
+	/// Alpha is reset on every enable so a reused message starts fully visible again.
+	/// </summary>
+	public virtual void OnEnable () 
+	{
+		Color startColor = guiText.material.color;
+		startColor.a = 1;
+		guiText.material.color = startColor;
+		go = false;
+		StartCoroutine(gogo());
+	}
+	
+	public virtual IEnumerator gogo()
+	{
+		yield return new WaitForSeconds(3);
+		
+		go = true;
+	}
+	
+	// Update is called once per frame
+	public virtual void Update () 
+	{
+	
+		if(go){
+		// Lerp toward zero never reaches it exactly, so fading stops once alpha falls below 0.005.
+		if(Mathf.Abs(guiText.material.color.a-0) >= 0.005f)
+		{
+		float alp = Mathf.Lerp(guiText.material.color.a, 0, Time.deltaTime * speed);
+				Color fadeColor = guiText.material.color;
+				fadeColor.a = alp;
+				guiText.material.color = fadeColor;
+				}
+		 		else
+				 {
+				 	gameObject.active = false;
+				 }
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the current level name; predefined levels are numbers, so they get a "Level " prefix.
+/// </summary>
+[System.Serializable]
+public class NameOfLevel : MonoBehaviour
+{
+    public bool isPre;
+
+    public virtual void OnEnable()
+    {
+        var tt = (TextMesh) gameObject.GetComponent(typeof (TextMesh));
+
+        if (isPre)
+            tt.text = "Level " + Dialog.Level;
+        else
+            tt.text = Dialog.Level;
+    }
+}
