@@ -1,6 +1,8 @@
 using UnityEngine;
 
 public partial class CreateAd : MonoBehaviour {
+
+	string adMobPubliserId;
 	
 	public CreateAd(){
 		adMobPubliserId  = "YOUR_ADMOB_PUBLISHER_ID";

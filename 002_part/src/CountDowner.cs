@@ -9,6 +9,11 @@ public class CountDowner : MonoBehaviour
 	{
 	}
 
+	public virtual void OnEnable ()
+	{
+		COMON ();
+	}
+
 	/// <summary>
 	/// Starts the 3, 2, 1, GO sequence; the level timer starts half a second after GO.
 	/// </summary>

@@ -79,6 +79,7 @@ public class LevelButton : MonoBehaviour
 						{
 							AudioSource.PlayClipAtPoint(UnlockedSound,Camera.main.transform.position);
 							LevelControl.CurLevel = LevelNumber;
+							Dialog.Level = LevelNumber.ToString();
 							LevelControl.GoToLevel("Game");
 						}
 						else AudioSource.PlayClipAtPoint(LockedSound,Camera.main.transform.position);

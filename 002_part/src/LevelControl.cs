@@ -25,6 +25,8 @@ public class LevelControl : MonoBehaviour
     public virtual void Awake()
     {	
     LOADING = loading;
+		// Level 1, plus one for each level in a row that has a record.
+		for (LevelReached = 1; PreviewLabs.PlayerPrefs.HasKey("Level*" + LevelReached); LevelReached++) {}
 		
 		// Only the "Game" scene builds from Levels; CurLevel is 1-based, so Levels[CurLevel-1]
 		// must exist.

@@ -100,6 +100,8 @@ public class LevelDialog : MonoBehaviour {
 	public virtual void CloseDialog(){
 		SizeUp = false;
 		SizeDown = true;
+		// Building goes on once the editor's finish dialog closes.
+		Builder.finish = false;
 	}
 
 }

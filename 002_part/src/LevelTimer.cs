@@ -15,7 +15,8 @@ public class LevelTimer : MonoBehaviour {
 	public virtual void Awake () {
 		textTime = "00:00";
 		timerPause = false;
-		timerStart = true;
+		// The countdown starts the timer; starting it here too restarted it on the first pause.
+		timerStart = false;
 	}
 
 	/// <summary>

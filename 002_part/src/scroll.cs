@@ -77,10 +77,10 @@ public class scroll : MonoBehaviour {
 					didScroll = true;
 					// The offset is measured from the drag start, not per frame, so the list
 					// follows the finger without accumulating error.
-					if (hit.point.y < startScrollYPos && Content.position.y > minPos) {
+					if (hit.point.y < startScrollYPos && Content.position.y < minPos) {
 						wantedPos = ContentStart + Mathf.Abs(hit.point.y - startScrollYPos);
 					}
-					if (hit.point.y >= startScrollYPos && Content.position.y < maxPos) wantedPos = ContentStart - Mathf.Abs(hit.point.y - startScrollYPos);
+					if (hit.point.y >= startScrollYPos && Content.position.y > maxPos) wantedPos = ContentStart - Mathf.Abs(hit.point.y - startScrollYPos);
 				}
 				else if (touch.phase == TouchPhase.Ended) {
 					isScrolling = false;
@@ -95,9 +95,10 @@ public class scroll : MonoBehaviour {
             	StartCoroutine(delay());
 		}
 		
-		// Keeps the target inside minPos..maxPos whatever the drag produced.
-		if (wantedPos <= minPos) wantedPos = minPos;
-		else if (wantedPos >= maxPos) wantedPos = maxPos;
+		// Keeps the target inside maxPos..minPos whatever the drag produced: minPos is how far the
+		// content may rise.
+		if (wantedPos >= minPos) wantedPos = minPos;
+		else if (wantedPos <= maxPos) wantedPos = maxPos;
 		if (Content != null) {
 
 			Content.position = new Vector3 (

@@ -1,0 +1,54 @@
+// Test helper: a fresh program on its own prefs file, driven through the host's commands.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+	protected readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
+
+	protected Play()
+	{
+		Restart();
+	}
+
+	/// <summary>Starts the program again, in the Menu with the level grid shown or not.</summary>
+	protected void Restart()
+	{
+		Host.Start(Prefs);
+		Engine.Errors.Clear();
+	}
+
+	protected static string Run(params string[] commands)
+	{
+		return string.Concat(commands.Select(Host.Run));
+	}
+
+	protected static string Text(string name)
+	{
+		GameObject go = GameObject.Find(name);
+		Assert.True(go != null, name + " is not shown");
+		return go.GetComponent<TextMesh>()?.text ?? go.GetComponent<GUIText>().text;
+	}
+
+	protected static T[] All<T>() where T : Component
+	{
+		return Engine.SceneObjects.Where(o => o.active).Select(o => o.GetComponent<T>()).Where(c => c != null).ToArray();
+	}
+
+	/// <summary>The board rows of the show command.</summary>
+	protected static string[] Board()
+	{
+		return Host.Show().Split('\n').Where(l => l.Length > 0 && l.Trim().Length > 0 && l.TrimStart().StartsWith("#")).ToArray();
+	}
+
+	public virtual void Dispose()
+	{
+		File.Delete(Prefs);
+		Assert.Empty(Engine.Errors);
+	}
+}
