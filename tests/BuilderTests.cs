@@ -147,7 +147,7 @@ public class BuilderTests : Play
 		SeedCastle();
 		Run("wait 1", "tap My levels", "tap Builded", "tap Keep");
 		Assert.Equal("Level not yet completed..", Text("Stats"));
-		Run("tap Play custom", "wait 1");
+		Run("tap Play custom", "wait 2");
 		Assert.Equal("CustomLevel", Application.loadedLevelName);
 		Assert.Equal("Keep", Text("LevelName"));
 		Assert.Equal("#____#", Board()[1]);

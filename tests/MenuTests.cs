@@ -123,7 +123,7 @@ public class MenuTests : Play
 
 		Run("tap Level 4");
 		Assert.Equal("Level not yet completed..", Text("Stats"));
-		Run("tap Play predefined", "wait 1");
+		Run("tap Play predefined", "wait 2");
 		Assert.Equal("Game", Application.loadedLevelName);
 		Assert.Equal(4, LevelControl.CurLevel);
 	}

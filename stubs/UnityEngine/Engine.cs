@@ -15,6 +15,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static bool building;
+		static int frame;
 		static object pendingLevel;
 
 		/// <summary>The scenes in build order: name and the host's builder.</summary>
@@ -71,28 +72,26 @@ namespace UnityEngine
 
 		static void Call(Component c, string method)
 		{
-			MethodInfo m = Method(c.GetType(), method, 0);
-			if (m == null) return;
-			Invoke(c, m, null);
+			Send(new[] { c }, method);
 		}
 
-		static MethodInfo Method(Type type, string name, int args)
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+
+		/// <summary>The script's own method of that name without parameters, public or not.</summary>
+		static MethodInfo Method(Type type, string name)
 		{
-			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-			{
-				MethodInfo m = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == args);
-				if (m != null) return m;
-			}
-			return null;
+			if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
+			for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
+				found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+					.FirstOrDefault(x => x.Name == name && x.GetParameters().Length == 0);
+			return methods[(type, name)] = found;
 		}
 
-		static void Invoke(Component c, MethodInfo m, object[] args)
+		static void Invoke(Component c, MethodInfo m)
 		{
 			try
 			{
-				object result = m.Invoke(c, args);
-				if (result is IEnumerator routine && c is MonoBehaviour b) b.StartCoroutine(routine);
+				if (m.Invoke(c, null) is IEnumerator routine && c is MonoBehaviour b) b.StartCoroutine(routine);
 			}
 			catch (TargetInvocationException e)
 			{
@@ -101,15 +100,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>SendMessage: calls the method on each component that has it; false when none has.</summary>
-		internal static bool Send(IEnumerable<Component> components, string method, object value)
+		internal static bool Send(IEnumerable<Component> components, string method)
 		{
 			bool received = false;
 			foreach (Component c in components)
 			{
-				MethodInfo m = Method(c.GetType(), method, value == null ? 0 : 1) ?? Method(c.GetType(), method, 1);
+				MethodInfo m = Method(c.GetType(), method);
 				if (m == null) continue;
 				received = true;
-				Invoke(c, m, m.GetParameters().Length == 0 ? null : new[] { value });
+				Invoke(c, m);
 			}
 			return received;
 		}
@@ -136,8 +135,9 @@ namespace UnityEngine
 				foreach (MonoBehaviour b in Running())
 					if (b.started) Call(b, message);
 			foreach (Coroutine co in coroutines.ToList())
-				if (coroutines.Contains(co) && Ready(co)) Step(co);
-			Time.time += Time.deltaTime;
+				if (coroutines.Contains(co) && co.frame < frame && Ready(co)) Step(co);
+			frame++;
+			Time.time = (float)(frame * (double)Time.deltaTime);
 			if (pendingLevel != null)
 			{
 				object level = pendingLevel;
@@ -150,7 +150,6 @@ namespace UnityEngine
 		{
 			if (co.waitingFor is WaitForSeconds) return Time.time >= co.resumeAt - 1e-4f;
 			if (co.waitingFor is WWW w) return w.WaitDone();
-			if (co.waitingFor is Coroutine inner) return !coroutines.Contains(inner);
 			return true;
 		}
 
@@ -170,6 +169,7 @@ namespace UnityEngine
 			}
 			if (!more || co.owner.destroyed || !co.owner.gameObject.activeSelf) return;
 			co.waitingFor = co.routine.Current;
+			co.frame = frame;
 			if (co.waitingFor is WaitForSeconds wait) co.resumeAt = Time.time + wait.seconds;
 			coroutines.Add(co);
 		}

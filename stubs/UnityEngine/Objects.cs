@@ -25,7 +25,6 @@ namespace UnityEngine
 		}
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !IsNull(o); }
 		public override bool Equals(object o) { return o is Object u ? this == u : o is null && IsNull(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
@@ -184,11 +183,9 @@ namespace UnityEngine
 
 		public Component GetComponent(string type) { return components.FirstOrDefault(c => c.GetType().Name == type); }
 
-		public void SendMessage(string method) { SendMessage(method, null); }
-
-		public void SendMessage(string method, object value)
+		public void SendMessage(string method)
 		{
-			if (!Engine.Send(components.ToList(), method, value))
+			if (!Engine.Send(components.ToList(), method))
 				Engine.Error("SendMessage " + method + " has no receiver on " + name);
 		}
 
@@ -196,7 +193,7 @@ namespace UnityEngine
 		public void BroadcastMessage(string method)
 		{
 			var targets = transform.Hierarchy().Where(t => t.gameObject.activeSelf).SelectMany(t => t.gameObject.components).ToList();
-			if (!Engine.Send(targets, method, null))
+			if (!Engine.Send(targets, method))
 				Engine.Error("BroadcastMessage " + method + " has no receiver on " + name);
 		}
 
@@ -237,6 +234,7 @@ namespace UnityEngine
 		internal readonly IEnumerator routine;
 		internal object waitingFor;
 		internal float resumeAt;
+		internal int frame;
 
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine) { this.owner = owner; this.routine = routine; }
 	}
