@@ -62,6 +62,7 @@ public static class Host
 			case "swipe":
 				var directions = new Dictionary<string, Vector2> { ["up"] = new Vector2(0, 1), ["down"] = new Vector2(0, -1), ["left"] = new Vector2(-1, 0), ["right"] = new Vector2(1, 0) };
 				if (!directions.TryGetValue(rest, out Vector2 d)) return "swipe up, down, left or right\n";
+				// Began at the centre, Moved in four steps of 50 pixels, Ended.
 				var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
 				Press(Enumerable.Range(0, 6).Select(i => new Vector2(centre.x + d.x * 50 * Math.Min(i, 4), centre.y + d.y * 50 * Math.Min(i, 4))).ToArray());
 				return string.Empty;

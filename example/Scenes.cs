@@ -289,7 +289,10 @@ public static class Scenes
 		return button;
 	}
 
-	/// <summary>Dialogs 1 to 8 of the Menu, in front of the panels.</summary>
+	/// <summary>
+	/// Dialogs 1 to 8 of the Menu, in front of the panels. NetworkLevelConnection and Vote sit with
+	/// the dialogs they drive, so that an upload from the build panel runs as well as a download.
+	/// </summary>
 	static void MenuDialogs(GameObject loading)
 	{
 		GameObject holder = Make("Dialogs", null, 0, 0, -5, typeof(Dialog), typeof(NetworkLevelConnection), typeof(Vote));

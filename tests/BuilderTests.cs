@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
@@ -13,12 +11,6 @@ public class BuilderTests : Play
 		var walls = new List<string>();
 		for (int i = 0; i <= 5; i++) walls.AddRange(new[] { $"Wall|{i}|0", $"Wall|{i}|5", $"Wall|0|{i}", $"Wall|5|{i}" });
 		return ";Destination|1|3;Box|1|2;" + string.Join(";", walls.Distinct());
-	}
-
-	void Seed(Dictionary<string, string> prefs)
-	{
-		File.WriteAllText(Prefs, JsonSerializer.Serialize(prefs));
-		Restart();
 	}
 
 	void SeedCastle()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
@@ -52,8 +51,7 @@ public class GameTests : Play
 	[Fact]
 	public void LevelOpensOnlyAfterTheRecordsBeforeIt()
 	{
-		File.WriteAllText(Prefs, JsonSerializer.Serialize(new Dictionary<string, string> { ["Level*1"] = "9|00:09", ["Level*3"] = "9|00:09" }));
-		Restart();
+		Seed(new Dictionary<string, string> { ["Level*1"] = "9|00:09", ["Level*3"] = "9|00:09" });
 		Run("wait 1", "tap Play");
 		Assert.True(GameObject.Find("Level 2").GetComponent<LevelButton>().Unlocked);
 		Assert.False(GameObject.Find("Level 3").GetComponent<LevelButton>().Unlocked);
@@ -67,8 +65,7 @@ public class GameTests : Play
 		var pieces = file[1].Split(';', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('|')).ToList();
 		(int, int)[] Of(string name) => pieces.Where(p => p[0] == name).Select(p => (int.Parse(p[1]), int.Parse(p[2]))).OrderBy(c => c).ToArray();
 
-		File.WriteAllText(Prefs, JsonSerializer.Serialize(Enumerable.Range(1, 11).ToDictionary(n => "Level*" + n, n => "9|00:09")));
-		Restart();
+		Seed(Enumerable.Range(1, 11).ToDictionary(n => "Level*" + n, n => "9|00:09"));
 		StartLevel(12);
 		Assert.Equal(Of("Wall"), Cells("Wall"));
 		Assert.Equal(Of("Box"), Cells("Box"));
@@ -197,12 +194,11 @@ public class GameTests : Play
 	[Fact]
 	public void WinNeedsABoxOnEveryDestination()
 	{
-		File.WriteAllText(Prefs, JsonSerializer.Serialize(new Dictionary<string, string>
+		Seed(new Dictionary<string, string>
 		{
 			["CustomLevels"] = "Two", ["Two*Builded"] = "true", ["Two|*Builded"] = "1|1",
 			["Two\t*Builded"] = BuilderTests.Room() + ";Box|3|2;Destination|3|3",
-		}));
-		Restart();
+		});
 		Run("wait 1", "tap My levels", "tap Builded", "tap Two", "tap Play custom", "wait 2", "swipe up");
 		Assert.Null(GameObject.Find("YouWin"));
 		Run("swipe right", "swipe down", "swipe right", "swipe up");

@@ -2,18 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests : Play
 {
-	void Seed(Dictionary<string, string> prefs)
-	{
-		File.WriteAllText(Prefs, JsonSerializer.Serialize(prefs));
-		Restart();
-	}
-
 	static bool Shown(string text)
 	{
 		return Host.Show().Split('\n').Any(line => line.EndsWith(": " + text));
@@ -31,7 +24,7 @@ public class MenuTests : Play
 		Assert.Null(GameObject.Find("MyLevels"));
 		Assert.Null(GameObject.Find("LevelGrid"));
 
-		foreach (var (button, panel) in new[] { ("Play", "LevelGrid"), ("My levels", "MyLevels"), ("Create", "BuildMenu") })
+		foreach (var (button, panel) in new[] { ("Play", "LevelGrid"), ("My levels", "MyLevels"), ("Create", "BuildMenu"), ("Online", "OnlineMenu") })
 		{
 			Run("tap " + button);
 			Assert.NotNull(GameObject.Find(panel));

@@ -1,11 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
-using System.Text.Json;
 using LevelServer;
 using UnityEngine;
 using Xunit;
@@ -15,26 +11,16 @@ public class OnlineTests : Play
 	readonly LevelServerHost server;
 	readonly string address;
 
-	static int FreePort()
-	{
-		var listener = new TcpListener(IPAddress.Loopback, 0);
-		listener.Start();
-		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-		listener.Stop();
-		return port;
-	}
-
 	public OnlineTests()
 	{
 		address = "http://127.0.0.1:" + FreePort();
 		server = new LevelServerHost(new Uri(address).Port);
 		server.Start();
 		Environment.SetEnvironmentVariable("WWW_SERVER", address);
-		File.WriteAllText(Prefs, JsonSerializer.Serialize(new Dictionary<string, string>
+		Seed(new Dictionary<string, string>
 		{
 			["CustomLevels"] = "Keep", ["Keep*Builded"] = "true", ["Keep\t*Builded"] = BuilderTests.Room(), ["Keep|*Builded"] = "1|1",
-		}));
-		Restart();
+		});
 	}
 
 	void Upload(string name)
@@ -56,7 +42,6 @@ public class OnlineTests : Play
 
 	public override void Dispose()
 	{
-		Environment.SetEnvironmentVariable("WWW_SERVER", null);
 		server.Stop();
 		base.Dispose();
 	}

@@ -1,7 +1,11 @@
 // Test helper: a fresh program on its own prefs file, driven through the host's commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json;
 using UnityEngine;
 using Xunit;
 
@@ -11,9 +15,20 @@ public abstract class Play : IDisposable
 {
 	protected readonly string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
 
+	/// <summary>Requests go to this machine, to a port where nothing listens unless a test starts the server.</summary>
 	protected Play()
 	{
+		Environment.SetEnvironmentVariable("WWW_SERVER", "http://127.0.0.1:" + FreePort());
 		Restart();
+	}
+
+	protected static int FreePort()
+	{
+		var listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+		listener.Stop();
+		return port;
 	}
 
 	/// <summary>Starts the program again, in the Menu with the level grid shown or not.</summary>
@@ -21,6 +36,13 @@ public abstract class Play : IDisposable
 	{
 		Host.Start(Prefs);
 		Engine.Errors.Clear();
+	}
+
+	/// <summary>Starts the program again on a prefs file that holds these keys.</summary>
+	protected void Seed(Dictionary<string, string> prefs)
+	{
+		File.WriteAllText(Prefs, JsonSerializer.Serialize(prefs));
+		Restart();
 	}
 
 	protected static string Run(params string[] commands)
@@ -48,6 +70,7 @@ public abstract class Play : IDisposable
 
 	public virtual void Dispose()
 	{
+		Environment.SetEnvironmentVariable("WWW_SERVER", null);
 		File.Delete(Prefs);
 		Assert.Empty(Engine.Errors);
 	}

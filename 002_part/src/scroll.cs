@@ -36,7 +36,7 @@ public class scroll : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Sizes the bar to the share of content that is visible: with minPos -30.8 the content is 61.6
+	/// Sizes the bar to the share of content that is visible: with minPos 30.8 the content is 61.6
 	/// high, so the bar is half of 30.8. Starts it fully transparent.
 	/// </summary>
 	public void UpdateBar () {
