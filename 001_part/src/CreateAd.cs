@@ -1,7 +1,6 @@
 using UnityEngine;
 
 public partial class CreateAd : MonoBehaviour {
-
 	string adMobPubliserId;
 	
 	public CreateAd(){

@@ -168,8 +168,6 @@ namespace UnityEngine
 	/// <summary>Plays nothing.</summary>
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
-
 		public void Play() { }
 
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { }

@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object u ? this == u : o is null && IsNull(this); }
 		public override int GetHashCode() { return base.GetHashCode(); }
-		public override string ToString() { return name; }
 
 		/// <summary>Clones the whole hierarchy of a game object or component, placed, as NAME(Clone).</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
