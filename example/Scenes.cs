@@ -397,7 +397,7 @@ public static class Scenes
 
 	static void Level(bool predefined)
 	{
-		GameObject camera = Camera(new Vector3(7, 20, 7), Quaternion.Euler(90, 0, 0), 10);
+		Camera(new Vector3(7, 20, 7), Quaternion.Euler(90, 0, 0), 10);
 		GameObject loading = Loading(0);
 		var (wall, box, destination, floor) = Pieces();
 		GameObject lights = Make("Lights", null, 7, 5, 7);
