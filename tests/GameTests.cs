@@ -122,6 +122,24 @@ public class GameTests : Play
 	}
 
 	[Fact]
+	public void QuickSecondSwipeStopsAtWallsAndAtBoxesThatCantMove()
+	{
+		StartLevel(1);
+		var centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
+		// Each second swipe comes while the player and the box still glide toward their cells.
+		Touches(centre, new Vector2(-60, 0), 1);
+		Touches(centre, new Vector2(-60, 0), 1);
+		Run("wait 1");
+		Moved("1", "0", 1, 1);
+		Run("swipe up");
+		Touches(centre, new Vector2(60, 0), 1);
+		Touches(centre, new Vector2(60, 0), 1);
+		Run("wait 1");
+		Moved("3", "1", 2, 2);
+		Assert.Equal(new[] { (3, 2) }, Cells("Box"));
+	}
+
+	[Fact]
 	public void UndoTakesBackOneStepWithItsPush()
 	{
 		StartLevel(1);

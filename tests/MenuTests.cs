@@ -92,6 +92,10 @@ public class MenuTests : Play
 		Run("wait 1", "tap My levels");
 		Assert.True(Shown("Level 1"));
 		Assert.False(Shown("Level 75"));
+		// A drag over a tab beside the list area leaves the list where it is.
+		Touches(Camera.main.WorldToScreenPoint(GameObject.Find("Predefined").transform.position), new Vector2(0, -10), 4);
+		Run("wait 1");
+		Assert.Equal(0, GameObject.Find("Scroll").GetComponent<scroll>().Content.position.y);
 		for (int i = 0; i < 50 && !Shown("Level 75"); i++) Run("swipe down");
 		Assert.True(Shown("Level 75"));
 		Assert.False(Shown("Level 1"));
@@ -136,7 +140,7 @@ public class MenuTests : Play
 		{
 			Restart();
 			Run("wait 1");
-			Assert.Equal("Banner_768x90 at 362,0", AdMobAndroid.Banner);
+			Assert.Equal("Banner_768x90 at 128,0", AdMobAndroid.Banner);
 		}
 		finally
 		{

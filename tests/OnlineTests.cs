@@ -72,6 +72,8 @@ public class OnlineTests : Play
 		Run("wait 2");
 		Assert.Equal(11, Rows().Length);
 		Assert.Equal("Level1 0", Rows()[10]);
+		NetLevelTab[] rows = All<NetLevelTab>();
+		Assert.Equal(4, rows[9].transform.localPosition.y - rows[10].transform.localPosition.y, 3);
 		Assert.Null(GameObject.Find("Load more(Clone)"));
 		Run("tap Newest", "wait 2");
 		Assert.Equal("Newest:", All<categoryTab>().Single().title.text);

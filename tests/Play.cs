@@ -50,6 +50,14 @@ public abstract class Play : IDisposable
 		return string.Concat(commands.Select(Host.Run));
 	}
 
+	/// <summary>One finger down at the screen point, moved by step on each of the next frames, then lifted; no frames after.</summary>
+	protected static void Touches(Vector2 from, Vector2 step, int moves)
+	{
+		Engine.Frame(new Touch(from, TouchPhase.Began));
+		for (int i = 1; i <= moves; i++) Engine.Frame(new Touch(new Vector2(from.x + step.x * i, from.y + step.y * i), TouchPhase.Moved));
+		Engine.Frame(new Touch(new Vector2(from.x + step.x * moves, from.y + step.y * moves), TouchPhase.Ended));
+	}
+
 	protected static string Text(string name)
 	{
 		GameObject go = GameObject.Find(name);

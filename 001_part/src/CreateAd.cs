@@ -21,7 +21,7 @@ public partial class CreateAd : MonoBehaviour {
 		float screenDensity = AdMobAndroid.getScreenDensity ();
 
 		if (isTablet ()) {
-			AdMobAndroid.createBanner (AdMobAndroidAd.Banner_768x90, (Screen.width / 2) - (150 * screenDensity), 0);
+			AdMobAndroid.createBanner (AdMobAndroidAd.Banner_768x90, (Screen.width / 2) - (384 * screenDensity), 0);
 		} else {
 			// Offsets are in dp, so multiply by density: width 1080 at density 3 gives x = 540 -
 			// 480 = 60.

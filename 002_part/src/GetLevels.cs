@@ -58,8 +58,8 @@ public class GetLevels : MonoBehaviour
 		else{
 		Destroy(CurLoadMore.gameObject);
 		
-		// Recomputes the next row from the tab count, e.g. 5 tabs gives 16.15 - 20 - 4 = -7.85.
-		yPos = 16.15f - (curTabs*4) - 4;
+		// Recomputes the next row from the tab count, e.g. 5 tabs gives 14.70 - 20 - 4 = -9.30.
+		yPos = 14.70f - (curTabs*4) - 4;
 
 		}
 		

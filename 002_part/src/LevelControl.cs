@@ -33,6 +33,7 @@ public class LevelControl : MonoBehaviour
 		if (Application.loadedLevelName == "Game")
     	{
 				Game.Destinations.Clear();
+				Objects.Clear();
     			Load();
     	} 
 		
@@ -98,8 +99,6 @@ public class LevelControl : MonoBehaviour
 					
 					}
 					
-				// Objects is static and only Destinations is cleared on Awake, so entries from
-				// earlier loads stay in the list.
 				Objects.Add(go);
 				
 				} 

@@ -30,6 +30,7 @@ public class LoadSaveObjectsDownloaded : MonoBehaviour {
 	int wallLayer = 256;
 
 	public virtual void Awake () {
+		Objects.Clear();
 		print(Slots.selectedSlot);
 		if(PlayerPrefs.HasKey(Slots.selectedSlot+"\t*Downloaded")){
 			Game.Destinations.Clear();

@@ -31,26 +31,27 @@ public class MovableBox : MonoBehaviour
 
     public virtual void Update()
     {
-        // A ray of length 1 in each direction finds a neighbour in the adjacent cell; any hit
-        // blocks a push that way.
+        // A ray in each direction, along the target's row or column to the middle of the cell next
+        // to the target, finds a neighbour there even while the box still glides; any hit blocks
+        // a push that way.
         var hit = new RaycastHit();
 
-        if (Physics.Raycast(transform.position, transform.forward, out hit, 1))
+        if (Physics.Raycast(new Vector3(wantedX, transform.position.y, transform.position.z), transform.forward, out hit, wantedY + 1 - transform.position.z))
             canNorth = false;
         else
             canNorth = true;
 
-        if (Physics.Raycast(transform.position, -transform.forward, out hit, 1))
+        if (Physics.Raycast(new Vector3(wantedX, transform.position.y, transform.position.z), -transform.forward, out hit, transform.position.z - wantedY + 1))
             canSouth = false;
         else
             canSouth = true;
 
-        if (Physics.Raycast(transform.position, transform.right, out hit, 1))
+        if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y, wantedY), transform.right, out hit, wantedX + 1 - transform.position.x))
             canEast = false;
         else
             canEast = true;
 
-        if (Physics.Raycast(transform.position, -transform.right, out hit, 1))
+        if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y, wantedY), -transform.right, out hit, transform.position.x - wantedX + 1))
             canWest = false;
         else
             canWest = true;

@@ -86,26 +86,27 @@ public class PlayerMovement2 : MonoBehaviour
 
        public virtual void Update()
        {
-              // Each probe is one unit long, so it only sees the adjacent grid cell. Directions
-              // follow the player's own transform, so they assume it is never rotated; only the
-              // child model is turned.
+              // Each probe runs along the target's row or column from the player to the middle of the
+              // cell next to the target, so it sees that cell even while the player still glides.
+              // Directions follow the player's own transform, so they assume it is never rotated;
+              // only the child model is turned.
               var northHit = new RaycastHit();
               var southHit = new RaycastHit();
               var eastHit = new RaycastHit();
               var westHit = new RaycastHit();
-              if (Physics.Raycast(transform.position, transform.forward, out northHit, 1))
+              if (Physics.Raycast(new Vector3(wantedX, transform.position.y, transform.position.z), transform.forward, out northHit, wantedY + 1 - transform.position.z))
                      NorthObject = northHit.transform.gameObject;
               else
                      NorthObject = null;
-              if (Physics.Raycast(transform.position, -transform.forward, out southHit, 1))
+              if (Physics.Raycast(new Vector3(wantedX, transform.position.y, transform.position.z), -transform.forward, out southHit, transform.position.z - wantedY + 1))
                      SouthObject = southHit.transform.gameObject;
               else
                      SouthObject = null;
-              if (Physics.Raycast(transform.position, transform.right, out eastHit, 1))
+              if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y, wantedY), transform.right, out eastHit, wantedX + 1 - transform.position.x))
                      EastObject = eastHit.transform.gameObject;
               else
                      EastObject = null;
-              if (Physics.Raycast(transform.position, -transform.right, out westHit, 1))
+              if (Physics.Raycast(new Vector3(transform.position.x, transform.position.y, wantedY), -transform.right, out westHit, transform.position.x - wantedX + 1))
                      WestObject = westHit.transform.gameObject;
               else
                      WestObject = null;

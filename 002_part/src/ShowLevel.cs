@@ -31,9 +31,8 @@ public class ShowLevel : MonoBehaviour
                      one.text = RuntimeServices.op_Addition("Level ", LevelControl.CurLevel);
               else
                      one.text = Slots.selectedSlot;
-              // gogodo is never reset here, so after the first full run, re-enabling can start the
-              // exit slide straight away.
               godo = false;
+              gogodo = false;
               StartCoroutine(go());
        }
 

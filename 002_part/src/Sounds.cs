@@ -28,10 +28,13 @@ public class Sounds : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only "build", "destroy" and "win" play; any other name is silently ignored.
+	/// Only "button", "build", "destroy" and "win" play; any other name is silently ignored.
 	/// </summary>
 	public static void  PlaySound (string sound) {
 		switch (sound) {
+			case "button":
+				buttonClickS.Play();
+				break;
 			case "build":
 				buildS.Play();
 				break;

@@ -65,8 +65,8 @@ public class TextMeshButton : MonoBehaviour
                                    switch (test.phase)
                                    {
                                           case TouchPhase.Began:
-                                                 transform.localScale = (new Vector2
-                                                                                (wantedSize*1.2f, wantedSize*1.2f));
+                                                 transform.localScale = (new Vector3
+                                                                                (wantedSize*1.2f, wantedSize*1.2f, transform.localScale.z));
                                                  StartCoroutine(Action());
                                                  break;
                                    }
@@ -139,7 +139,8 @@ public class TextMeshButton : MonoBehaviour
                                           }
                                           else
                                           {
-                                                 GameObject.Find("Menu").SetActiveRecursively(false);
+                                                 if (Application.loadedLevelName == "Menu")
+                                                        GameObject.Find("Menu").SetActiveRecursively(false);
                                                  Application.LoadLevel("Menu");
                                           }
                                    }

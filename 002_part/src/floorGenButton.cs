@@ -33,8 +33,9 @@ public class floorGenButton : MonoBehaviour
                      if (!guiTexture.HitTest(touch.position))
                             isClicked = false;
               }
-              // Unlike the toggle buttons, this stays pressed only while held. isClicked is not
-              // reset when there are no touches.
+              else
+                     isClicked = false;
+              // Unlike the toggle buttons, this stays pressed only while held.
               if (isClicked)
                      guiTexture.texture = DownImage;
               else

@@ -24,6 +24,12 @@ public class NewLevel : MonoBehaviour
 
     public virtual void Update()
     {
+        // Stripped every frame, before a build press can read it, because "*", "|" and tab are
+        // the separators in stored keys and lists; a name containing them would corrupt those keys.
+        LevelName = LevelName.Replace("*", string.Empty);
+        LevelName = LevelName.Replace("|", string.Empty);
+        LevelName = LevelName.Replace("\t", string.Empty);
+
         if (Input.touchCount > 0)
         {
             var touch = Input.touches[0];
@@ -55,12 +61,6 @@ public class NewLevel : MonoBehaviour
             BuildButton.renderer.material.mainTexture = DownImage;
         else
             BuildButton.renderer.material.mainTexture = UpImage;
-
-        // Stripped every frame because "*", "|" and tab are the separators in stored keys and
-        // lists; a name containing them would corrupt those keys.
-        LevelName = LevelName.Replace("*", string.Empty);
-        LevelName = LevelName.Replace("|", string.Empty);
-        LevelName = LevelName.Replace("\t", string.Empty);
 
         nameIndicator.text = LevelName;
     }

@@ -63,7 +63,7 @@ public class scroll : MonoBehaviour {
 
 			RaycastHit hit;
 			// The drag only counts while the touch ray hits a collider through layer mask 22528.
-			if (Physics.Raycast (ray, out hit,22528)) {
+			if (Physics.Raycast (ray, out hit, Mathf.Infinity, 22528)) {
 				if (touch.phase == TouchPhase.Began) didScroll = false;
 				if (touch.phase == TouchPhase.Moved && !isScrolling) {
 					didScroll = true;
