@@ -40,26 +40,26 @@ public class BlockController : MonoBehaviour
 	public virtual void Update ()
 	{
 		if (iPhoneInput.touchCount > 0) {
-			iPhoneTouch iPhoneTouch1 = iPhoneInput.touches [0];
-			switch ((iPhoneTouchPhase)iPhoneTouch1.phase) {
+			iPhoneTouch touch = iPhoneInput.touches [0];
+			switch (touch.phase) {
 			case iPhoneTouchPhase.Began:
 				this.couldBeSwipeY = true;
 				this.couldBeSwipeX = true;
-                this.startPos = iPhoneTouch1.position;
+                this.startPos = touch.position;
 				break;
 			case iPhoneTouchPhase.Moved:
-				float num = Mathf.Abs ((float)iPhoneTouch1.position.y - (float)this.startPos.y);
-				float num2 = Mathf.Abs ((float)iPhoneTouch1.position.x - (float)this.startPos.x);
+				float swipeDistVertical = Mathf.Abs (touch.position.y - this.startPos.y);
+				float swipeDistHorizontal = Mathf.Abs (touch.position.x - this.startPos.x);
 				// The dominant axis so far rules out the other, so a diagonal drag moves along at
 				// most one axis.
-				if (num > num2) {
+				if (swipeDistVertical > swipeDistHorizontal) {
 					this.couldBeSwipeX = false;
 				} else {
 					this.couldBeSwipeY = false;
 				}
-				if (this.couldBeSwipeY && (Mathf.Abs ((float)iPhoneTouch1.position.y - (float)this.startPos.y) >= this.minSwipeDist)) {
-					float num3 = Mathf.Sign ((float)iPhoneTouch1.position.y - (float)this.startPos.y);
-					if (num3 == 1) {
+				if (this.couldBeSwipeY && (Mathf.Abs (touch.position.y - this.startPos.y) >= this.minSwipeDist)) {
+					float swipeValue = Mathf.Sign (touch.position.y - this.startPos.y);
+					if (swipeValue == 1) {
 						this.Move ("North");
 					} else {
 						this.Move ("South");
@@ -68,9 +68,9 @@ public class BlockController : MonoBehaviour
 					// Began.
 					this.couldBeSwipeY = false;
 				}
-				if (this.couldBeSwipeX && (Mathf.Abs ((float)iPhoneTouch1.position.x - (float)this.startPos.x) >= this.minSwipeDist)) {
-					float num4 = Mathf.Sign ((float)iPhoneTouch1.position.x - (float)this.startPos.x);
-					if (num4 == 1) {
+				if (this.couldBeSwipeX && (Mathf.Abs (touch.position.x - this.startPos.x) >= this.minSwipeDist)) {
+					float swipeValue = Mathf.Sign (touch.position.x - this.startPos.x);
+					if (swipeValue == 1) {
 						this.Move ("East");
 					} else {
 						this.Move ("West");
@@ -87,28 +87,26 @@ public class BlockController : MonoBehaviour
 		if (Block != null) {
 			// Lerp by speed times deltaTime closes a fixed fraction of the gap each frame; with
 			// speed 10 at 60 fps about a sixth per frame.
-			float num5 = Mathf.Lerp ((float)Block.position.x, (float)BlockController.wantedX, this.speed * Time.deltaTime);
+			float x = Mathf.Lerp (Block.position.x, BlockController.wantedX, this.speed * Time.deltaTime);
 			Vector3 position0 = Block.position;
-			float _Block_position_x = position0.x = num5;
+			position0.x = x;
 			Block.position = position0;
-			float num6 = Mathf.Lerp ((float)Block.position.z, (float)BlockController.wantedY, this.speed * Time.deltaTime);
+			float z = Mathf.Lerp (Block.position.z, BlockController.wantedY, this.speed * Time.deltaTime);
 			Vector3 position1 = Block.position;
-			float _Block_position_z = position1.z = num6;
+			position1.z = z;
 			Block.position = position1;
 			// Snaps within 0.01 so the exact equality check below can succeed and clear Moving.
-			if (Mathf.Abs ((float)Block.position.x - (float)BlockController.wantedX) < (float)0.01) {
-				float num7 = BlockController.wantedX;
+			if (Mathf.Abs (Block.position.x - BlockController.wantedX) < 0.01f) {
 				Vector3 position = Block.position;
-				float _position_x = position.x = num7;
+				position.x = BlockController.wantedX;
 				Block.position = position;
 			}
-			if (Mathf.Abs ((float)Block.position.z - (float)BlockController.wantedY) < (float)0.01) {
-				float num8 = BlockController.wantedY;
+			if (Mathf.Abs (Block.position.z - BlockController.wantedY) < 0.01f) {
 				Vector3 position2 = Block.position;
-				float _position_z = position2.z = num8;
+				position2.z = BlockController.wantedY;
 				Block.position = position2;
 			}
-			if (((float)Block.position.x == BlockController.wantedX) && ((float)Block.position.z == BlockController.wantedY)) {
+			if ((Block.position.x == BlockController.wantedX) && (Block.position.z == BlockController.wantedY)) {
 				BlockController.Moving = false;
 			} else {
 				BlockController.Moving = true;

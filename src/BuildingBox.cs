@@ -22,7 +22,7 @@ public class BuildingBox : MonoBehaviour
 		RaycastHit raycastHit = default(RaycastHit);
 		// Equal x and z mean the Destination is exactly under the box, not just touched by the
 		// ray.
-		if (Physics.Raycast (base.transform.position, -base.transform.up, out raycastHit, 1) && (raycastHit.transform.gameObject.name == "Destination") && (raycastHit.transform.position == new Vector3 ((float)base.transform.position.x, (float)raycastHit.transform.position.y, (float)base.transform.position.z))) {
+		if (Physics.Raycast (base.transform.position, -base.transform.up, out raycastHit, 1) && (raycastHit.transform.gameObject.name == "Destination") && (raycastHit.transform.position == new Vector3 (base.transform.position.x, raycastHit.transform.position.y, base.transform.position.z))) {
 			this.thebox.material.mainTexture = PlacedBoxTexture;
 		} else {
 			this.thebox.material.mainTexture = BoxTexture;

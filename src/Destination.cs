@@ -15,7 +15,7 @@ public class Destination : MonoBehaviour
 	public virtual void Update ()
 	{
 		RaycastHit raycastHit = default(RaycastHit);
-		if (Physics.Raycast (base.transform.position, base.transform.up, out raycastHit, 2) && (raycastHit.transform.gameObject.name == "Box") && (raycastHit.transform.position == new Vector3 ((float)base.transform.position.x, (float)raycastHit.transform.position.y, (float)base.transform.position.z))) {
+		if (Physics.Raycast (base.transform.position, base.transform.up, out raycastHit, 2) && (raycastHit.transform.gameObject.name == "Box") && (raycastHit.transform.position == new Vector3 (base.transform.position.x, raycastHit.transform.position.y, base.transform.position.z))) {
 			this.Boxed = true;
 		} else {
 			this.Boxed = false;

@@ -34,15 +34,15 @@ public class Dialog : MonoBehaviour
 
 	public virtual void Start ()
 	{
-		GameObject[] array = DialogObject;
-		int num = 0;
-		int num2 = array.Length;
-		while (num < num2) {
-			Vector3 startScale = array [num].transform.localScale;
+		GameObject[] dialogs = DialogObject;
+		int i = 0;
+		int count = dialogs.Length;
+		while (i < count) {
+			Vector3 startScale = dialogs [i].transform.localScale;
 			startScale.x = 0;
 			startScale.y = 0;
-			array [num].transform.localScale = startScale;
-			num++;
+			dialogs [i].transform.localScale = startScale;
+			i++;
 		}
 	}
 
@@ -58,23 +58,22 @@ public class Dialog : MonoBehaviour
 		}
 		if (SizeUp) {
 			// Z stays 1 while x and y ease toward 1; past 0.995 both snap to exactly 1.
-			DialogObject [dialogId - 1].transform.localScale = new Vector3 (Mathf.Lerp (DialogObject [dialogId - 1].transform.localScale.x, (float)1, speed * Time.deltaTime), Mathf.Lerp (DialogObject [dialogId - 1].transform.localScale.y, (float)1, speed * Time.deltaTime), (float)1);
-			if (DialogObject [dialogId - 1].transform.localScale.x > (float)0.995) {
+			DialogObject [dialogId - 1].transform.localScale = new Vector3 (Mathf.Lerp (DialogObject [dialogId - 1].transform.localScale.x, 1, speed * Time.deltaTime), Mathf.Lerp (DialogObject [dialogId - 1].transform.localScale.y, 1, speed * Time.deltaTime), 1);
+			if (DialogObject [dialogId - 1].transform.localScale.x > 0.995f) {
 				SizeUp = false;
 				Vector3 fullScale = DialogObject [dialogId - 1].transform.localScale;
-				float _localScale_x = fullScale.x = 1;
+				fullScale.x = 1;
 				DialogObject [dialogId - 1].transform.localScale = fullScale;
-				int num1 = 1;
 				Vector3 localScale = DialogObject [dialogId - 1].transform.localScale;
-				float _localScale_y = localScale.y = num1;
+				localScale.y = 1;
 				DialogObject [dialogId - 1].transform.localScale = localScale;
 			}
 		}
 		if (SizeDown) {
-			DialogObject [dialogId - 1].transform.localScale = new Vector3 (Mathf.Lerp (DialogObject [dialogId - 1].transform.localScale.x, (float)0, speed * Time.deltaTime), Mathf.Lerp (DialogObject [dialogId - 1].transform.localScale.y, (float)0, speed * Time.deltaTime), (float)1);
+			DialogObject [dialogId - 1].transform.localScale = new Vector3 (Mathf.Lerp (DialogObject [dialogId - 1].transform.localScale.x, 0, speed * Time.deltaTime), Mathf.Lerp (DialogObject [dialogId - 1].transform.localScale.y, 0, speed * Time.deltaTime), 1);
 			// Closing stops below 0.05 and deactivates the dialog instead of waiting for a scale
 			// of exactly 0.
-			if (DialogObject [dialogId - 1].transform.localScale.x < (float)0.05) {
+			if (DialogObject [dialogId - 1].transform.localScale.x < 0.05f) {
 				SizeDown = false;
 				DialogObject [dialogId - 1].SetActiveRecursively (false);
 			}
@@ -86,15 +85,15 @@ public class Dialog : MonoBehaviour
 	/// </summary>
 	public virtual void OpenDialog ()
 	{
-		GameObject[] array = DialogObject;
-		int num = 0;
-		int num2 = array.Length;
-		while (num < num2) {
-			if (array [num].active) {
-				array [num].transform.localScale = new Vector3 ((float)0, (float)0, (float)1);
-				array [num].SetActiveRecursively (false);
+		GameObject[] dialogs = DialogObject;
+		int i = 0;
+		int count = dialogs.Length;
+		while (i < count) {
+			if (dialogs [i].active) {
+				dialogs [i].transform.localScale = new Vector3 (0, 0, 1);
+				dialogs [i].SetActiveRecursively (false);
 			}
-			num++;
+			i++;
 		}
 		DialogObject [dialogId - 1].SetActiveRecursively (true);
 		SizeDown = false;

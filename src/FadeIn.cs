@@ -9,7 +9,7 @@ public class FadeIn : MonoBehaviour
 {
 	private float speed;
 	
-	private bool go;
+	private bool fading;
 
 	public FadeIn ()
 	{
@@ -18,30 +18,29 @@ public class FadeIn : MonoBehaviour
 
 	public virtual void OnEnable ()
 	{
-		int a = 0;
 		Color color = base.gameObject.renderer.material.color;
-		float _color_a = color.a = a;
+		color.a = 0;
 		base.gameObject.renderer.material.color = color;
-		this.go = false;
-		this.gogo ();
+		this.fading = false;
+		this.StartFade ();
 	}
 
-	public virtual void gogo ()
+	public virtual void StartFade ()
 	{
-		this.go = true;
+		this.fading = true;
 	}
 
 	public virtual void Update ()
 	{
-		if (this.go) {
+		if (this.fading) {
 			// Close to full alpha the object turns off, so the fade runs again only on the next
 			// enable.
-			if (Mathf.Abs ((float)base.gameObject.renderer.material.color.a - (float)1) < (float)0.005) {
+			if (Mathf.Abs (base.gameObject.renderer.material.color.a - 1) < 0.005f) {
 				base.gameObject.active = false;
 			} else {
-				float num = Mathf.Lerp ((float)base.gameObject.renderer.material.color.a, (float)1, Time.deltaTime * this.speed);
+				float alpha = Mathf.Lerp (base.gameObject.renderer.material.color.a, 1, Time.deltaTime * this.speed);
 				Color color = base.gameObject.renderer.material.color;
-				float _color_a = color.a = num;
+				color.a = alpha;
 				base.gameObject.renderer.material.color = color;
 			}
 		}

@@ -5,7 +5,7 @@ using System.Collections;
 public class FadeOut : MonoBehaviour
 {
 	private float speed = 3; 
-	private bool go;
+	private bool fading;
 	
 	/// <summary>
 	/// Alpha is reset on every enable so a reused message starts fully visible again.
@@ -15,22 +15,22 @@ public class FadeOut : MonoBehaviour
 		Color startColor = guiText.material.color;
 		startColor.a = 1;
 		guiText.material.color = startColor;
-		go = false;
-		StartCoroutine(gogo());
+		fading = false;
+		StartCoroutine(FadeAfterDelay());
 	}
 	
-	public virtual IEnumerator gogo()
+	public virtual IEnumerator FadeAfterDelay()
 	{
 		yield return new WaitForSeconds(3);
 		
-		go = true;
+		fading = true;
 	}
 	
 	// Update is called once per frame
 	public virtual void Update () 
 	{
 	
-		if(go){
+		if(fading){
 		// Lerp toward zero never reaches it exactly, so fading stops once alpha falls below 0.005.
 		if(Mathf.Abs(guiText.material.color.a-0) >= 0.005f)
 		{

@@ -10,7 +10,7 @@ public class LoadingAnimation : MonoBehaviour
 {
 	private float speed;
 	
-	private bool go;
+	private bool sliding;
 	
 	private int destination;
 
@@ -29,35 +29,35 @@ public class LoadingAnimation : MonoBehaviour
 		} else if (base.transform.localPosition.y == 0) {
 			this.destination = 1;
 		}
-		this.go = false;
-		this.StartCoroutine_Auto (this.gogo ());
+		this.sliding = false;
+		this.StartCoroutine_Auto (this.SlideAfterDelay ());
 	}
 
-	public virtual IEnumerator gogo ()
+	public virtual IEnumerator SlideAfterDelay ()
 	{
 		// Starting from 0 the slide waits one second before moving; starting from 1 it moves on
 		// the next frame.
 		if (base.transform.localPosition.y == 0) {
-			yield return new WaitForSeconds ((float)1);
+			yield return new WaitForSeconds (1);
 		}
-		this.go = true;
+		this.sliding = true;
 	}
 
 	public virtual void Update ()
 	{
-		if (this.go) {
+		if (this.sliding) {
 			// Lerp only approaches the target, so within 0.005 it snaps to it to finish.
-			if (Mathf.Abs ((float)base.transform.localPosition.y - (float)this.destination) < (float)0.005) {
+			if (Mathf.Abs (base.transform.localPosition.y - this.destination) < 0.005f) {
 				Vector3 localPosition = base.transform.localPosition;
-				float _localPosition_y = localPosition.y = this.destination;
+				localPosition.y = this.destination;
 				base.transform.localPosition = localPosition;
 				if (base.transform.localPosition.y == 1) {
 					base.gameObject.SetActiveRecursively (false);
 				}
 			} else {
-				float num = Mathf.Lerp ((float)base.transform.localPosition.y, (float)((float)this.destination), Time.deltaTime * this.speed);
+				float y = Mathf.Lerp (base.transform.localPosition.y, this.destination, Time.deltaTime * this.speed);
 				Vector3 localPosition2 = base.transform.localPosition;
-				float _localPosition_y2 = localPosition2.y = num;
+				localPosition2.y = y;
 				base.transform.localPosition = localPosition2;
 			}
 		}
