@@ -23,8 +23,6 @@ public class Game : MonoBehaviour
 	public virtual void Update()
 	{
 
-		bool keepgoing = true;
-		
 		// Get the number of destinations
 		int totalCount = Game.Destinations.length;
 		
@@ -38,7 +36,7 @@ public class Game : MonoBehaviour
 			if (go != null)
 			{
 				Destination dest = (Destination)go.GetComponent("Destination");
-				if (dest.Boxed == keepgoing)
+				if (dest.Boxed)
 				{
 					curCount = curCount + 1;
 				}

@@ -27,7 +27,7 @@ public class GetLevels : MonoBehaviour
 
 	public virtual IEnumerator GenerateList()
 	{
-		string[] kkl = null;
+		string[] reply = null;
 
 		// from == 0 rebuilds the list from scratch; any other value appends below the last tab and
 		// replaces the "load more" tab.
@@ -51,8 +51,8 @@ public class GetLevels : MonoBehaviour
 		
 		tab = Instantiate(this.categoryTab, new Vector3(this.categoryTab.position.x,yPos,this.categoryTab.position.z),Quaternion.identity) as Transform;
 		tab.transform.parent = list.transform;
-		categoryTab script1 = (categoryTab)tab.GetComponent("categoryTab");
-		script1.title.text = category + ":";
+		categoryTab header = (categoryTab)tab.GetComponent("categoryTab");
+		header.title.text = category + ":";
 		yPos-=4;
 		}
 		else{
@@ -73,8 +73,8 @@ public class GetLevels : MonoBehaviour
 		if (w.error != null) 
 		{
 		print(w.error);
-		Transform e = Instantiate(Error, new Vector3(Error.position.x,yPos,Error.position.z), Quaternion.identity) as Transform;
-		e.transform.parent = list.transform;
+		Transform error = Instantiate(Error, new Vector3(Error.position.x,yPos,Error.position.z), Quaternion.identity) as Transform;
+		error.transform.parent = list.transform;
 		LoadingText.active = false;
 		}
 		else 
@@ -82,30 +82,30 @@ public class GetLevels : MonoBehaviour
 		print(w.text);
 		// Reply format is "name\trating|name\trating|...*more", where the part after "*" is "true"
 		// when more pages exist.
-		kkl = w.text.Split("*"[0]);
-		string[] stats = kkl[0].Split("|"[0]);
-		foreach (string stat in stats)
+		reply = w.text.Split("*"[0]);
+		string[] levels = reply[0].Split("|"[0]);
+		foreach (string level in levels)
 		{
-			string[] statso = stat.Split("\t"[0]);
+			string[] fields = level.Split("\t"[0]);
 			
 			// Split leaves an empty trailing entry after the last "|", which this skips.
-			if(statso[0] != string.Empty){
+			if(fields[0] != string.Empty){
 			
 			print(yPos.ToString());
-			Transform Tab = Instantiate(customLevelTab, new Vector3(customLevelTab.position.x,yPos,customLevelTab.position.z), Quaternion.identity) as Transform;
-			Tab.transform.parent = list.transform;
+			Transform row = Instantiate(customLevelTab, new Vector3(customLevelTab.position.x,yPos,customLevelTab.position.z), Quaternion.identity) as Transform;
+			row.transform.parent = list.transform;
 			
 			// Instantiate placed the tab in world space; setting local y after parenting puts it
 			// at yPos relative to the list.
-			Vector3 tabPos = Tab.transform.localPosition;
+			Vector3 tabPos = row.transform.localPosition;
 			tabPos.y = yPos;
-			Tab.transform.localPosition = tabPos;
+			row.transform.localPosition = tabPos;
 			
 			
-			NetLevelTab script = (NetLevelTab)Tab.gameObject.GetComponent("NetLevelTab");
-			script.title.text = statso[0];
-			script.level = statso[0];
-			script.rating = statso[1];
+			NetLevelTab netTab = (NetLevelTab)row.gameObject.GetComponent("NetLevelTab");
+			netTab.title.text = fields[0];
+			netTab.level = fields[0];
+			netTab.rating = fields[1];
 			
 			
 			yPos-=4;
@@ -113,14 +113,14 @@ public class GetLevels : MonoBehaviour
 			}
 		}
 		
-		if(kkl[1] == "true"){
-		Transform Tabt = Instantiate(LoadMoreTab, new Vector3(LoadMoreTab.position.x,yPos,LoadMoreTab.position.z), Quaternion.identity) as Transform;
-		Tabt.transform.parent = list.transform;
+		if(reply[1] == "true"){
+		Transform loadMore = Instantiate(LoadMoreTab, new Vector3(LoadMoreTab.position.x,yPos,LoadMoreTab.position.z), Quaternion.identity) as Transform;
+		loadMore.transform.parent = list.transform;
 			
-		Vector3 loadMorePos = Tabt.transform.localPosition;
+		Vector3 loadMorePos = loadMore.transform.localPosition;
 		loadMorePos.y = yPos;
-		Tabt.transform.localPosition = loadMorePos;
-		CurLoadMore = Tabt;
+		loadMore.transform.localPosition = loadMorePos;
+		CurLoadMore = loadMore;
 		}
 		}
 		w.Dispose();
@@ -130,9 +130,9 @@ public class GetLevels : MonoBehaviour
 		if(curTabs >= 10)scroll.minPos = (curTabs*4 )+1.6f-32.25f;
 		else scroll.minPos = 0;
 		
-		// kkl stays null on a network error, so the check guards the extra 4 units for the "load
+		// reply stays null on a network error, so the check guards the extra 4 units for the "load
 		// more" tab.
-		if(kkl != null && kkl[1] == "true")scroll.minPos = scroll.minPos + 4;
+		if(reply != null && reply[1] == "true")scroll.minPos = scroll.minPos + 4;
 		
 		yield return new WaitForSeconds(1.5f);	
 		LoadingText.active = false;

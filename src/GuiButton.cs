@@ -40,9 +40,8 @@ public class GuiButton : MonoBehaviour
 	}
 	public virtual IEnumerator Action() 
 	{
-	string task = Task;
 	// Task strings must match these cases exactly; anything else does nothing.
-	switch (task)
+	switch (Task)
 	{
 		
 			case "Menu":

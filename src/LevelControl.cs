@@ -47,76 +47,76 @@ public class LevelControl : MonoBehaviour
 	// Format is "x|z\tName|x|z;Name|x|z;..." with the player before the tab.
 	string[] splits = levelSelected.Split("\t"[0]);
 	
-	string player = splits[0];
+	string playerCoords = splits[0];
     	
-   	string[] ObjectsArray = splits[1].Split(";"[0]);
+   	string[] entries = splits[1].Split(";"[0]);
    	
-   	if (ObjectsArray.Length > 0)
+   	if (entries.Length > 0)
 		{	
- 			foreach (string ObjectToBeSplited in ObjectsArray)
+ 			foreach (string entry in entries)
 			{
 			
-			print(ObjectToBeSplited);
-				if (ObjectToBeSplited != string.Empty)
+			print(entry);
+				if (entry != string.Empty)
 				{
 				
-					string[] ObjectsSetting = ObjectToBeSplited.Split("|"[0]);
+					string[] fields = entry.Split("|"[0]);
 			        
 					string ObjectName = string.Empty;
 					float xPos = 0;
 					float zPos = 0;
 					
-					ObjectName = ObjectsSetting[0];
-					xPos = UnityBuiltins.parseFloat(ObjectsSetting[1]);
-					zPos = UnityBuiltins.parseFloat(ObjectsSetting[2]);
+					ObjectName = fields[0];
+					xPos = UnityBuiltins.parseFloat(fields[1]);
+					zPos = UnityBuiltins.parseFloat(fields[2]);
 					
-					Transform go = null;
+					Transform piece = null;
 				
-					// Unknown names leave go null, and null is still added to Objects;
+					// Unknown names leave piece null, and null is still added to Objects;
 					// GenerateFloor skips it.
 					switch (ObjectName)
 					{
 				
 					case "Box":
 					
-					go = Instantiate(Box, new Vector3(xPos,Box.position.y,zPos), Quaternion.identity) as Transform;
-					go.name = "Box";
+					piece = Instantiate(Box, new Vector3(xPos,Box.position.y,zPos), Quaternion.identity) as Transform;
+					piece.name = "Box";
 					break;
 					
 					case "Destination":
-					go = Instantiate(Destination, new Vector3(xPos,Destination.position.y,zPos), Quaternion.identity) as Transform;
-					go.name = "Destination";
+					piece = Instantiate(Destination, new Vector3(xPos,Destination.position.y,zPos), Quaternion.identity) as Transform;
+					piece.name = "Destination";
 
-					Game.Destinations.Add(go.gameObject);
+					Game.Destinations.Add(piece.gameObject);
 
 					break;
 					
 					case "Wall":
-					go = Instantiate(Wallo, new Vector3(xPos,Wallo.position.y,zPos), Quaternion.identity) as Transform;
-					go.name = "Wall";
+					piece = Instantiate(Wallo, new Vector3(xPos,Wallo.position.y,zPos), Quaternion.identity) as Transform;
+					piece.name = "Wall";
 					break;
 					
 					
 					}
 					
-				Objects.Add(go);
+				Objects.Add(piece);
 				
 				} 
 			}
 		}
 
-  		Transform P1Pos = GameObject.Find("player").transform;
+  		Transform player = GameObject.Find("player").transform;
   		
-  		string[] p1s = player.Split("|"[0]);
-  		Vector3 playerPos = P1Pos.position;
-  		playerPos.x = float.Parse(p1s[0]);
-  		P1Pos.position = playerPos;
-  		playerPos = P1Pos.position;
-  		playerPos.z = float.Parse(p1s[1]);
-  		P1Pos.position = playerPos;
+  		string[] coords = playerCoords.Split("|"[0]);
+  		Vector3 playerPos = player.position;
+  		playerPos.x = float.Parse(coords[0]);
+  		player.position = playerPos;
+  		playerPos = player.position;
+  		playerPos.z = float.Parse(coords[1]);
+  		player.position = playerPos;
 
 		// The player must be moved before LockPos is sent so that it locks the new position.
-		P1Pos.gameObject.SendMessage("LockPos");
+		player.gameObject.SendMessage("LockPos");
 		GenerateFloor();
 
     }
@@ -172,7 +172,7 @@ public class LevelControl : MonoBehaviour
 		
 		bool isInside = true;
 		
-		Transform inside = null;
+		Transform tile = null;
 		
 		RaycastHit hit;
 	
@@ -211,8 +211,8 @@ public class LevelControl : MonoBehaviour
 			// Tiles go on whole-unit steps, e.g. walls at x=2 and x=6 give tiles at 3, 4 and 5.
 			for (float testPos = CurWallPos.x + 1; testPos < EndWallPos.x; testPos = testPos + 1)
 			{
-				inside = Instantiate(floorTile, new Vector3(testPos,floorTile.position.y,CurWallPos.z), Quaternion.identity) as Transform;
-				floorBlocks.Add(inside);	
+				tile = Instantiate(floorTile, new Vector3(testPos,floorTile.position.y,CurWallPos.z), Quaternion.identity) as Transform;
+				floorBlocks.Add(tile);	
 			}
 		}	
 	}

@@ -52,35 +52,35 @@ public class LevelList : MonoBehaviour {
 		list.transform.parent = transform;
 
 		// Rows are placed downward from y = 14.7, 4 units apart, starting with the header.
-		float stepper = 14.7f;
-		int Number = 0;
+		float yPos = 14.7f;
+		int rows = 0;
 
-		Transform IO = null;
-		IO = (Transform)Instantiate(categoryTab , new Vector3(categoryTab.position.x , stepper , categoryTab.position.z) , Quaternion.identity);
-		IO.transform.parent = list.transform;
-		categoryTab catTab = (categoryTab)IO.GetComponent("categoryTab");
+		Transform row = null;
+		row = (Transform)Instantiate(categoryTab , new Vector3(categoryTab.position.x , yPos , categoryTab.position.z) , Quaternion.identity);
+		row.transform.parent = list.transform;
+		categoryTab catTab = (categoryTab)row.GetComponent("categoryTab");
 		catTab.title.text = category+" Levels:";
-		stepper -=4;
+		yPos -=4;
 
 
 		switch(category){
 		case "Predefined":
 			for(int i=1; i<=NumberOfPredefinedLevels; i++){				
-				IO = (Transform)Instantiate(levelTab , new Vector3(levelTab.position.x , stepper , levelTab.position.z) , Quaternion.identity);
-				IO.transform.parent = list.transform;
-				LevelTab LT = (LevelTab)IO.GetComponent("LevelTab");
-				LT.title.text = "Level "+i;
-				LT.level = i.ToString();
+				row = (Transform)Instantiate(levelTab , new Vector3(levelTab.position.x , yPos , levelTab.position.z) , Quaternion.identity);
+				row.transform.parent = list.transform;
+				LevelTab tab = (LevelTab)row.GetComponent("LevelTab");
+				tab.title.text = "Level "+i;
+				tab.level = i.ToString();
 				// A completed predefined level is marked by the presence of the key "Level*" plus
 				// its number; the stored value is not read.
 				if(PlayerPrefs.HasKey("Level*"+i)){
-					LT.status.material.mainTexture = Completed;
+					tab.status.material.mainTexture = Completed;
 				}
 				else{
-					LT.status.material.mainTexture = NotCompleted;
+					tab.status.material.mainTexture = NotCompleted;
 				}
-				stepper -=4;
-				Number++;
+				yPos -=4;
+				rows++;
 			}
 			break;
 
@@ -91,23 +91,23 @@ public class LevelList : MonoBehaviour {
 				var DownloadedLevels = PlayerPrefs.GetString("DownloadedLevels").Split(("|")[0]);
 				if(DownloadedLevels.Length>0){
 					foreach(var lvl in DownloadedLevels){
-						IO = (Transform)Instantiate(levelTab , new Vector3(levelTab.position.x , stepper , levelTab.position.z) , Quaternion.identity);
-						IO.transform.parent = list.transform;
-						LevelTab LT = (LevelTab)IO.GetComponent("LevelTab");
-						LT.title.text = lvl;
-						LT.level = lvl;
-						MenuButton MNB = (MenuButton)IO.GetComponent("MenuButton");
+						row = (Transform)Instantiate(levelTab , new Vector3(levelTab.position.x , yPos , levelTab.position.z) , Quaternion.identity);
+						row.transform.parent = list.transform;
+						LevelTab tab = (LevelTab)row.GetComponent("LevelTab");
+						tab.title.text = lvl;
+						tab.level = lvl;
+						MenuButton button = (MenuButton)row.GetComponent("MenuButton");
 						// The MenuButton text differs by list: "5" for downloaded rows, "1" or "3"
 						// for built rows depending on isBuildedList.
-						MNB.Text = "5";
+						button.Text = "5";
 						if(PlayerPrefs.HasKey("DownloadedStats*"+lvl)){
-							LT.status.material.mainTexture = Completed;
+							tab.status.material.mainTexture = Completed;
 						}
 						else{
-							LT.status.material.mainTexture = NotCompleted;
+							tab.status.material.mainTexture = NotCompleted;
 						}
-						stepper -=4;
-						Number++;
+						yPos -=4;
+						rows++;
 					}
 				}
 			}
@@ -119,25 +119,25 @@ public class LevelList : MonoBehaviour {
 				var CustomLevels = PlayerPrefs.GetString("CustomLevels").Split(("|")[0]);
 				if(CustomLevels.Length>0){
 					foreach(var lvl in CustomLevels){
-						IO = (Transform)Instantiate(levelTab , new Vector3(levelTab.position.x , stepper , levelTab.position.z) , Quaternion.identity);
-						IO.transform.parent = list.transform;
-						LevelTab LT = (LevelTab)IO.GetComponent("LevelTab");
-						LT.title.text = lvl;
-						LT.level = lvl;
-						MenuButton MNB = (MenuButton)IO.GetComponent("MenuButton");
+						row = (Transform)Instantiate(levelTab , new Vector3(levelTab.position.x , yPos , levelTab.position.z) , Quaternion.identity);
+						row.transform.parent = list.transform;
+						LevelTab tab = (LevelTab)row.GetComponent("LevelTab");
+						tab.title.text = lvl;
+						tab.level = lvl;
+						MenuButton button = (MenuButton)row.GetComponent("MenuButton");
 						if(isBuildedList)
-							MNB.Text = "1";
+							button.Text = "1";
 						else
-							MNB.Text = "3";
+							button.Text = "3";
 
 						if(PlayerPrefs.HasKey("CustomStats*"+lvl)){
-							LT.status.material.mainTexture = Completed;
+							tab.status.material.mainTexture = Completed;
 						}
 						else{
-							LT.status.material.mainTexture = NotCompleted;
+							tab.status.material.mainTexture = NotCompleted;
 						}
-						stepper -=4;
-						Number++;
+						yPos -=4;
+						rows++;
 					}
 				}
 			}
@@ -147,8 +147,8 @@ public class LevelList : MonoBehaviour {
 		scroll.Content = list.transform;
 		// Up to 9 rows stay inside the scroll area. Example: 12 rows give minPos = 48 + 1.6 - 30.8
 		// = 18.8.
-		if(Number>=10){
-			scroll.minPos = (Number*4)+1.6f-30.8f;
+		if(rows>=10){
+			scroll.minPos = (rows*4)+1.6f-30.8f;
 		}else{
 			scroll.minPos = 0;
 		}

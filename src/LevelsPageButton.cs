@@ -23,13 +23,13 @@ public class LevelsPageButton : MonoBehaviour {
 	public virtual void Update () {
 	if (Input.touchCount > 0) {
 		
-			Touch t = Input.touches[0];
-			Ray r = Camera.main.ScreenPointToRay((Vector3)Input.touches[0].position);
+			Touch touch = Input.touches[0];
+			Ray ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
 			RaycastHit hit;
 			
-			if(Physics.Raycast(r, out hit)){
+			if(Physics.Raycast(ray, out hit)){
 				if(hit.collider.gameObject == gameObject){
-					if(t.phase == TouchPhase.Began){
+					if(touch.phase == TouchPhase.Began){
 						// The button pops to 1.2 times its size and then lerps back to the size
 						// recorded in Awake.
 						transform.localScale = new Vector3(wantedXSize*1.2f ,transform.localScale.y ,wantedZSize*1.2f);

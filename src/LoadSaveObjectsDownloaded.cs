@@ -45,54 +45,54 @@ public class LoadSaveObjectsDownloaded : MonoBehaviour {
 	public virtual void Load () {
 		if(PlayerPrefs.HasKey(Slots.selectedSlot+"\t*Downloaded")){
 			print(PlayerPrefs.GetString(Slots.selectedSlot+"\t*Downloaded"));
-			var temp = PlayerPrefs.GetString(Slots.selectedSlot+"\t*Downloaded");
-			string[] nodes = temp.Split(";"[0]);
+			var data = PlayerPrefs.GetString(Slots.selectedSlot+"\t*Downloaded");
+			string[] nodes = data.Split(";"[0]);
 		    if(nodes.Length>0){
 				foreach(var node in nodes){
 						print(node);
 					if(node!=string.Empty){
-						string[] IO = node.Split("|"[0]);
-						string Objecct = string.Empty;
+						string[] fields = node.Split("|"[0]);
+						string objectName = string.Empty;
 						float x ,z;
 						
-						Objecct = IO[0];
-						x = UnityBuiltins.parseFloat(IO[1]);
-						z = UnityBuiltins.parseFloat(IO[2]);
+						objectName = fields[0];
+						x = UnityBuiltins.parseFloat(fields[1]);
+						z = UnityBuiltins.parseFloat(fields[2]);
 						
-						Transform Inst = null;
+						Transform piece = null;
 						
-						switch(Objecct){
+						switch(objectName){
 							case "Box":
-							Inst = (Transform)Instantiate(Box, new Vector3(x, Box.position.y, z), Quaternion.identity);
-							Inst.name = "Box";
+							piece = (Transform)Instantiate(Box, new Vector3(x, Box.position.y, z), Quaternion.identity);
+							piece.name = "Box";
 							break;
 							case "Destination":
-							Inst = (Transform)Instantiate(Destination, new Vector3(x, Destination.position.y, z), Quaternion.identity);
-							Inst.name = "Destination";
-							Game.Destinations.Add(Inst.gameObject);
+							piece = (Transform)Instantiate(Destination, new Vector3(x, Destination.position.y, z), Quaternion.identity);
+							piece.name = "Destination";
+							Game.Destinations.Add(piece.gameObject);
 							break;
 							case "Wall":
-							Inst = (Transform)Instantiate(Wallo, new Vector3(x, Wallo.position.y, z), Quaternion.identity);
-							Inst.name = "Wall";
+							piece = (Transform)Instantiate(Wallo, new Vector3(x, Wallo.position.y, z), Quaternion.identity);
+							piece.name = "Wall";
 							break;
 						}
 
 						// A type other than Box, Destination or Wall adds null here; GenerateFloor
 						// skips null entries.
-						Objects.Add(Inst);
+						Objects.Add(piece);
 						
 					}
 				}
 				
-				var p = GameObject.Find("player").transform;
+				var player = GameObject.Find("player").transform;
 				var playerPos = PlayerPrefs.GetString(Slots.selectedSlot+"|*Downloaded").Split("|"[0]);
-				var pos = p.position;
+				var pos = player.position;
 				pos.x = float.Parse(playerPos[0]);
 				pos.z = float.Parse(playerPos[1]);
-				p.position = pos;
+				player.position = pos;
 				// Sent after the player's position is set, so the locked position is the loaded
 				// one.
-				p.gameObject.SendMessage("LockPos");
+				player.gameObject.SendMessage("LockPos");
 			}
 		}else{
 			print("no saves found");
@@ -127,14 +127,14 @@ public class LoadSaveObjectsDownloaded : MonoBehaviour {
 	public virtual void DoFloor (){
 		var ourWall = Wall.transform.position;
 		var theirWall = ray.transform.position;
-		Transform Inst = null;
+		Transform tile = null;
 		var inside = true;
 		RaycastHit hit;
 
-		float num = ourWall.x+1;
-		while(num<theirWall.x && inside!=false){
+		float testX = ourWall.x+1;
+		while(testX<theirWall.x && inside!=false){
 			print("testing position");
-			if(Physics.Raycast(new Vector3(num, ourWall.y, ourWall.z) ,Vector3.forward ,out hit ,13 ,wallLayer)){
+			if(Physics.Raycast(new Vector3(testX, ourWall.y, ourWall.z) ,Vector3.forward ,out hit ,13 ,wallLayer)){
 				print("found wall up");
 			}else{
 				print("wall not found up");
@@ -142,22 +142,22 @@ public class LoadSaveObjectsDownloaded : MonoBehaviour {
 			}
 
 			if(inside)
-			if(Physics.Raycast(new Vector3(num, ourWall.y, ourWall.z) ,-Vector3.forward ,out hit ,13 ,wallLayer)){
+			if(Physics.Raycast(new Vector3(testX, ourWall.y, ourWall.z) ,-Vector3.forward ,out hit ,13 ,wallLayer)){
 				print("found wall down");
 			}else{
 				print("wall not found down");
 				inside = false;
 			}
 
-			num++;
+			testX++;
 		}
 
 		if(inside){
 		print("not inside objects are 0");
 			// Tiles are one unit apart. Example: walls at x = 2 and x = 6 get tiles at 3, 4 and 5.
 			for(float i = ourWall.x+1 ; i<theirWall.x ; i++){
-				Inst = (Transform)Instantiate(floorTile ,new Vector3(i ,floorTile.position.y ,ourWall.z) ,Quaternion.identity);
-				floorBlocks.Add(Inst);
+				tile = (Transform)Instantiate(floorTile ,new Vector3(i ,floorTile.position.y ,ourWall.z) ,Quaternion.identity);
+				floorBlocks.Add(tile);
 			}
 		}
 		

@@ -255,9 +255,9 @@ public class MenuButton : MonoBehaviour
 
             // Needs a LevelTab component on the same object; without one the cast yields null and
             // the next line throws.
-            var levelTab1 = (LevelTab) GetComponent("LevelTab");
-            Dialog.Level = levelTab1.level;
-            Slots.selectedSlot = levelTab1.level;
+            var levelTab = (LevelTab) GetComponent("LevelTab");
+            Dialog.Level = levelTab.level;
+            Slots.selectedSlot = levelTab.level;
 
             Dialog.DoIt = true;
         }
@@ -265,9 +265,9 @@ public class MenuButton : MonoBehaviour
         {
             Dialog.dialogId = int.Parse(Text);
 
-            var netLevelTab1 = (NetLevelTab) GetComponent("NetLevelTab");
-            Dialog.Level = netLevelTab1.level;
-            Dialog.Rating = netLevelTab1.rating;
+            var netLevelTab = (NetLevelTab) GetComponent("NetLevelTab");
+            Dialog.Level = netLevelTab.level;
+            Dialog.Rating = netLevelTab.rating;
 
             Dialog.DoIt = true;
         }
@@ -282,37 +282,37 @@ public class MenuButton : MonoBehaviour
             // for it.
             if (!PreviewLabs.PlayerPrefs.HasKey("CustomStats*" + Rename.newName) && Rename.newName.Length >= 3)
             {
-                var newList2 = string.Empty;
+                var newList = string.Empty;
                 // CustomLevels is a "|"-separated list of names, e.g. "a|b|c"; renaming b to d
                 // rebuilds it as "a|d|c", keeping order.
-                var ss2 = PreviewLabs.PlayerPrefs.GetString("CustomLevels").Split("|"[0]);
-                foreach (var p in ss2)
+                var levels = PreviewLabs.PlayerPrefs.GetString("CustomLevels").Split("|"[0]);
+                foreach (var level in levels)
                 {
-                    if (p != Dialog.Level)
+                    if (level != Dialog.Level)
                     {
-                        if (newList2 == string.Empty)
-                            newList2 = p;
-                        else if (newList2 != string.Empty)
-                            newList2 += "|" + p;
+                        if (newList == string.Empty)
+                            newList = level;
+                        else if (newList != string.Empty)
+                            newList += "|" + level;
                     }
                     else
                     {
-                        if (newList2 == string.Empty)
-                            newList2 = Rename.newName;
-                        else if (newList2 != string.Empty)
-                            newList2 += "|" + Rename.newName;
+                        if (newList == string.Empty)
+                            newList = Rename.newName;
+                        else if (newList != string.Empty)
+                            newList += "|" + Rename.newName;
                     }
                 }
 
                 // An empty result leaves the stored list untouched rather than writing an empty
                 // string.
-                if (newList2 != string.Empty)
-                    PreviewLabs.PlayerPrefs.SetString("CustomLevels", newList2);
+                if (newList != string.Empty)
+                    PreviewLabs.PlayerPrefs.SetString("CustomLevels", newList);
 
                 // Both data strings are read before the old keys are deleted below, so they can be
                 // rewritten under the new name.
-                var s1 = PreviewLabs.PlayerPrefs.GetString(Dialog.Level + "\t*Builded");
-                var s2 = PreviewLabs.PlayerPrefs.GetString(Dialog.Level + "|*Builded");
+                var levelData = PreviewLabs.PlayerPrefs.GetString(Dialog.Level + "\t*Builded");
+                var playerPos = PreviewLabs.PlayerPrefs.GetString(Dialog.Level + "|*Builded");
 
                 if (PreviewLabs.PlayerPrefs.HasKey("CustomStats*" + Dialog.Level))
                 {
@@ -329,8 +329,8 @@ public class MenuButton : MonoBehaviour
                 PreviewLabs.PlayerPrefs.DeleteKey(Dialog.Level + "|*Builded");
 
                 PreviewLabs.PlayerPrefs.SetString(Rename.newName + "*Builded", "true");
-                PreviewLabs.PlayerPrefs.SetString(Rename.newName + "\t*Builded", s1);
-                PreviewLabs.PlayerPrefs.SetString(Rename.newName + "|*Builded", s2);
+                PreviewLabs.PlayerPrefs.SetString(Rename.newName + "\t*Builded", levelData);
+                PreviewLabs.PlayerPrefs.SetString(Rename.newName + "|*Builded", playerPos);
 
                 PreviewLabs.PlayerPrefs.Flush();
 
@@ -342,11 +342,11 @@ public class MenuButton : MonoBehaviour
             }
             else
             {
-                var TextMesho = (TextMesh) objectOne.GetComponent(typeof (TextMesh));
+                var message = (TextMesh) objectOne.GetComponent(typeof (TextMesh));
                 if (Rename.newName.Length < 3)
-                    TextMesho.text = "New name is too short!";
+                    message.text = "New name is too short!";
                 else
-                    TextMesho.text = "New name already in use!";
+                    message.text = "New name already in use!";
 
                 // Dialog 8 is opened with objectOne's text explaining why the rename was refused.
                 Dialog.dialogId = 8;
@@ -376,15 +376,15 @@ public class MenuButton : MonoBehaviour
         else if (Task == "Delete Custom")
         {
             var newList = string.Empty;
-            var ss = PreviewLabs.PlayerPrefs.GetString("CustomLevels").Split("|"[0]);
-            foreach (var s in ss)
+            var levels = PreviewLabs.PlayerPrefs.GetString("CustomLevels").Split("|"[0]);
+            foreach (var level in levels)
             {
-                if (s != Dialog.Level)
+                if (level != Dialog.Level)
                 {
                     if (newList == string.Empty)
-                        newList = s;
+                        newList = level;
                     else if (newList != string.Empty)
-                        newList += "|" + s;
+                        newList += "|" + level;
                 }
             }
 
@@ -410,15 +410,15 @@ public class MenuButton : MonoBehaviour
         else if (Task == "Delete Downloaded")
         {
             var newList = string.Empty;
-            var ss = PreviewLabs.PlayerPrefs.GetString("DownloadedLevels").Split("|"[0]);
-            foreach (var s in ss)
+            var levels = PreviewLabs.PlayerPrefs.GetString("DownloadedLevels").Split("|"[0]);
+            foreach (var level in levels)
             {
-                if (s != Dialog.Level)
+                if (level != Dialog.Level)
                 {
                     if (newList == string.Empty)
-                        newList = s;
+                        newList = level;
                     else if (newList != string.Empty)
-                        newList += "|" + s;
+                        newList += "|" + level;
                 }
             }
 

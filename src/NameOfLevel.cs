@@ -10,11 +10,11 @@ public class NameOfLevel : MonoBehaviour
 
     public virtual void OnEnable()
     {
-        var tt = (TextMesh) gameObject.GetComponent(typeof (TextMesh));
+        var text = (TextMesh) gameObject.GetComponent(typeof (TextMesh));
 
         if (isPre)
-            tt.text = "Level " + Dialog.Level;
+            text.text = "Level " + Dialog.Level;
         else
-            tt.text = Dialog.Level;
+            text.text = Dialog.Level;
     }
 }

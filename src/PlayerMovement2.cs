@@ -164,18 +164,18 @@ public class PlayerMovement2 : MonoBehaviour
               // remaining distance. For example, with speed 10 at 60 fps, about 17% is covered per
               // frame.
               var x = Mathf.Lerp(transform.position.x, wantedX, speed*Time.deltaTime);            
-              transform.position = transform.position = (new Vector3
-                                                                (x = x,transform.position.y,transform.position.z));                                
-              var y = Mathf.Lerp(transform.position.z, wantedY, speed*Time.deltaTime);
+              transform.position = (new Vector3
+                                                                (x,transform.position.y,transform.position.z));                                
+              var z = Mathf.Lerp(transform.position.z, wantedY, speed*Time.deltaTime);
               transform.position =
-                     transform.position = (new Vector3(transform.position.x, transform.position.y, y = y));
+                     (new Vector3(transform.position.x, transform.position.y, z));
 
               // Lerp never quite reaches the target, so it snaps within 0.01. The exact position
               // also keeps the next one-unit raycast aligned to the grid.
               if (Mathf.Abs(transform.position.x - wantedX) < 0.01f)
                      transform.position = (new Vector3
                                                   (
-                                                  x = wantedX, 
+                                                  wantedX, 
                                                   transform.position.y,
                                                   transform.position.z
                                                   ));
@@ -187,21 +187,20 @@ public class PlayerMovement2 : MonoBehaviour
                                                   wantedY
                                                   ));
               
-              var dir = side;
-              if (dir == "up")
+              if (side == "up")
                      character.eulerAngles = (new Vector3(character.eulerAngles.x, 0,
                                                           character.eulerAngles.z));
-              else if (dir == "down")
+              else if (side == "down")
                      character.eulerAngles = (new Vector3(
                                                  character.eulerAngles.x
                                                  , 180,
                                                  character.eulerAngles.z));
-              else if (dir == "right")
+              else if (side == "right")
                      character.eulerAngles = (new Vector3(
                                                  character.eulerAngles.x, 
                                                  90,
                                                  character.eulerAngles.z));
-              else if (dir == "left")
+              else if (side == "left")
                      character.eulerAngles = (new Vector3(
                                                  character.eulerAngles.x, 
                                                  -90,
@@ -224,7 +223,6 @@ public class PlayerMovement2 : MonoBehaviour
        /// </summary>
        public virtual void Move(String direction)
        {
-              var dValue = true;
               if (!Game.LevelCompleted)
               {
                      if (direction == "North")
@@ -247,7 +245,7 @@ public class PlayerMovement2 : MonoBehaviour
                                    // Assumes every object named "Box" carries a MovableBox
                                    // component.
                                    var box = (MovableBox) NorthObject.GetComponent("MovableBox");
-                                   if (box.canNorth == dValue)
+                                   if (box.canNorth)
                                    {
                                           lastMovedBox = NorthObject;
                                           // The box is moved before the player's target, which
@@ -276,7 +274,7 @@ public class PlayerMovement2 : MonoBehaviour
                             else if (SouthObject.name == "Box")
                             {
                                    var box = (MovableBox) SouthObject.GetComponent("MovableBox");
-                                   if (box.canSouth == dValue)
+                                   if (box.canSouth)
                                    {
                                           lastMovedBox = SouthObject;
                                           box.Move("South");
@@ -302,7 +300,7 @@ public class PlayerMovement2 : MonoBehaviour
                             else if (EastObject.name == "Box")
                             {
                                    var box = (MovableBox) EastObject.GetComponent("MovableBox");
-                                   if (box.canEast == dValue)
+                                   if (box.canEast)
                                    {
                                           lastMovedBox = EastObject;
                                           box.Move("East");
@@ -329,7 +327,7 @@ public class PlayerMovement2 : MonoBehaviour
                             else if (WestObject.name == "Box")
                             {
                                    var box = (MovableBox) WestObject.GetComponent("MovableBox");
-                                   if (box.canWest == dValue)
+                                   if (box.canWest)
                                    {
                                           lastMovedBox = WestObject;
                                           box.Move("West");

@@ -15,11 +15,11 @@ public class ProperStartMenu : MonoBehaviour
        public virtual void OnEnable()
        {
               var i = 0;
-              var loopArrayLength = menus.Length;
-              for (; i < loopArrayLength; i++)
+              var count = menus.Length;
+              for (; i < count; i++)
               {
-                     var obj = menus[i];
-                     obj.SetActiveRecursively(false);
+                     var menu = menus[i];
+                     menu.SetActiveRecursively(false);
               }
               if (startMenu != null)
                      startMenu.SetActiveRecursively(true);

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -26,22 +25,22 @@ public class Rename : MonoBehaviour
        {
               if (Input.touchCount > 0)
               {
-                     var RayCastCheckpoint = Camera.main.ScreenPointToRay(Input.touches[0].position);
-                     var uHit = new RaycastHit();
+                     var ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
+                     var hit = new RaycastHit();
                      // Every frame this object stays touched reopens the keyboard, not only the
                      // first frame of the touch.
-                     if (Physics.Raycast(RayCastCheckpoint, out uHit))
-                            if (uHit.collider.gameObject == gameObject)
+                     if (Physics.Raycast(ray, out hit))
+                            if (hit.collider.gameObject == gameObject)
                                    keyboard = iPhoneKeyboard.Open(newName);
               }
-              if (!RuntimeServices.EqualityOperator(keyboard, null) && keyboard.active)
+              if (keyboard != null && keyboard.active)
               {
                      // Caps the name at 16 characters.
                      if (keyboard.text.Length > 16)
                             keyboard.text = keyboard.text.Substring(0, 16);
                      newName = keyboard.text;
               }
-              if (!RuntimeServices.EqualityOperator(keyboard, null) && keyboard.done)
+              if (keyboard != null && keyboard.done)
                      keyboard = null;
               // "*", "|" and tab are removed, even from the initial name. "*" is also used in the
               // saved "*voted" key for a level.

@@ -24,8 +24,7 @@ public class RollRight : MonoBehaviour
 
        public virtual IEnumerator Go()
        {
-              var x = startPos;
-              transform.position = (new Vector3(x = x, transform.position.y, transform.position.z));
+              transform.position = (new Vector3(startPos, transform.position.y, transform.position.z));
               // This wait has no following step, so the coroutine does nothing after the jump.
               yield return new WaitForSeconds(3);
        }
@@ -40,7 +39,7 @@ public class RollRight : MonoBehaviour
               else
               {
                      var x = Mathf.Lerp(transform.position.x, 0, Time.deltaTime*speed);
-                     transform.position = transform.position = (new Vector3(x = x, transform.position.y, transform.position.z));
+                     transform.position = (new Vector3(x, transform.position.y, transform.position.z));
               }   
        }
 }

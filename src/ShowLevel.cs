@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -28,7 +27,7 @@ public class ShowLevel : MonoBehaviour
               // The "Game" scene shows the level number. Other scenes show the selected custom
               // slot name.
               if (Application.loadedLevelName == "Game")
-                     one.text = RuntimeServices.op_Addition("Level ", LevelControl.CurLevel);
+                     one.text = "Level " + LevelControl.CurLevel;
               else
                      one.text = Slots.selectedSlot;
               godo = false;
@@ -53,9 +52,8 @@ public class ShowLevel : MonoBehaviour
               if (godo)
                      if (Mathf.Abs(transform.localPosition.x - 1) < 0.01f)
                      {
-                            var x = 1;
                             transform.localPosition = (new Vector3
-                                                              (x = x, transform.localPosition.y, transform.localPosition.z));
+                                                              (1, transform.localPosition.y, transform.localPosition.z));
                             godo = false;
                             StartCoroutine(gogo());
                      }
@@ -64,8 +62,8 @@ public class ShowLevel : MonoBehaviour
                             // Slides in a little faster than it slides out (speed + 1 versus
                             // speed).
                             var x = Mathf.Lerp(transform.localPosition.x, 1, (speed + 1)*Time.deltaTime);
-                            transform.localPosition = transform.localPosition = (new Vector3
-                                                                                        (x = x, 
+                            transform.localPosition = (new Vector3
+                                                                                        (x, 
                                                                                         transform.localPosition.y,
                                                                                         transform.localPosition.z
                                                                                         ));
@@ -80,8 +78,8 @@ public class ShowLevel : MonoBehaviour
                      else
                      {
                             var x = Mathf.Lerp(transform.localPosition.x, 2, speed*Time.deltaTime);
-                            transform.localPosition = transform.localPosition = (new Vector3
-                                                                                        (x = x, 
+                            transform.localPosition = (new Vector3
+                                                                                        (x, 
                                                                                         transform.localPosition.y,
                                                                                         transform.localPosition.z
                                                                                         ));

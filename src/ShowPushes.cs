@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +10,6 @@ public class ShowPushes : MonoBehaviour
        public virtual void Update()
        {
               var tm = (TextMesh) gameObject.GetComponent(typeof (TextMesh));
-              tm.text = RuntimeServices.op_Addition("Pushes: ", Game.PushesMade);
+              tm.text = "Pushes: " + Game.PushesMade;
        }
 }

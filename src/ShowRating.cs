@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +10,6 @@ public class ShowRating : MonoBehaviour
        public virtual void OnEnable()
        {
               var tm = (TextMesh) gameObject.GetComponent(typeof (TextMesh));
-              tm.text = RuntimeServices.op_Addition(Dialog.Rating, "%");
+              tm.text = Dialog.Rating + "%";
        }
 }

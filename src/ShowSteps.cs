@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +16,6 @@ public class ShowSteps : MonoBehaviour
 
        public virtual void Update()
        {
-              text.text = RuntimeServices.op_Addition("Moves - ", Game.StepsTaken);
+              text.text = "Moves - " + Game.StepsTaken;
        }
 }

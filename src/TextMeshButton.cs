@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>
@@ -56,13 +55,13 @@ public class TextMeshButton : MonoBehaviour
        {
               if (Input.touchCount > 0)
               {
-                     var test = Input.touches[0];
-                     var RayCastCheckpoint = Camera.main.ScreenPointToRay(Input.touches[0].position);
-                     var uHit = new RaycastHit();
+                     var touch = Input.touches[0];
+                     var ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
+                     var hit = new RaycastHit();
                      // Only the touch's Began phase fires, so one tap runs Action once.
-                     if (Physics.Raycast(RayCastCheckpoint, out uHit))
-                            if (uHit.collider.gameObject == gameObject)
-                                   switch (test.phase)
+                     if (Physics.Raycast(ray, out hit))
+                            if (hit.collider.gameObject == gameObject)
+                                   switch (touch.phase)
                                    {
                                           case TouchPhase.Began:
                                                  transform.localScale = (new Vector3
@@ -73,10 +72,10 @@ public class TextMeshButton : MonoBehaviour
               }
               // Eases X and then Y back to the rest size. Z is left unchanged.
               var x = Mathf.Lerp(transform.localScale.x, wantedSize, 10*Time.deltaTime);
-              transform.localScale = (new Vector3(x = x, transform.localScale.y, transform.localScale.z));
+              transform.localScale = (new Vector3(x, transform.localScale.y, transform.localScale.z));
               var y = Mathf.Lerp(transform.localScale.y, wantedSize, 10*Time.deltaTime);
-              transform.localScale = transform.localScale = (new Vector3
-                                                                    (transform.localScale.x, y = y, transform.localScale.z));
+              transform.localScale = (new Vector3
+                                                                    (transform.localScale.x, y, transform.localScale.z));
        }
 
        public virtual System.Collections.IEnumerator Action()
@@ -134,7 +133,7 @@ public class TextMeshButton : MonoBehaviour
                                           // goes back to the menu instead.
                                           if (LevelControl.lastLevel > LevelControl.CurLevel)
                                           {
-                                                 LevelControl.CurLevel = LevelControl.CurLevel = LevelControl.CurLevel + 1;
+                                                 LevelControl.CurLevel = LevelControl.CurLevel + 1;
                                                  Application.LoadLevel(Application.loadedLevel);
                                           }
                                           else

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using PreviewLabs;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 /// <summary>

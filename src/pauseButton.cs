@@ -9,13 +9,12 @@ public class pauseButton : MonoBehaviour
 {
        public virtual void Update()
        {
-              var y = true;
               if (Input.touchCount > 0)
               {
                      var touch = Input.touches[0];
                      if (touch.phase == TouchPhase.Began)
                             if (guiTexture.HitTest(touch.position))
-                                   if (LevelTimer.timerPause == y)
+                                   if (LevelTimer.timerPause)
                                           LevelTimer.timerPause = false;
                                    else
                                           LevelTimer.timerPause = true;
