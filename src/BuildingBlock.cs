@@ -11,7 +11,7 @@ public class BuildingBlock : MonoBehaviour
 	{
 	}
 
-	public virtual void Red (bool iam)
+	public virtual void Red (bool isRed)
 	{
 	}
 }

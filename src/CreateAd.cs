@@ -1,10 +1,10 @@
 using UnityEngine;
 
-public partial class CreateAd : MonoBehaviour {
-	string adMobPubliserId;
+public class CreateAd : MonoBehaviour {
+	string adMobPublisherId;
 	
 	public CreateAd(){
-		adMobPubliserId  = "YOUR_ADMOB_PUBLISHER_ID";
+		adMobPublisherId  = "YOUR_ADMOB_PUBLISHER_ID";
 	
 	}
 
@@ -16,7 +16,7 @@ public partial class CreateAd : MonoBehaviour {
 	void createBanner (){
 
 
-		AdMobAndroid.init (adMobPubliserId);    
+		AdMobAndroid.init (adMobPublisherId);    
 
 		float screenDensity = AdMobAndroid.getScreenDensity ();
 

@@ -25,13 +25,13 @@ public class LevelDialog : MonoBehaviour {
 	}
 
 	public virtual void Start (){
-		foreach(var a in DialogObject){
-			var x = a.transform.localScale;
-			x.x = 0;
-			a.transform.localScale = x;
-			x = a.transform.localScale;
-			x.y = 0;
-			a.transform.localScale = x;
+		foreach(var dialog in DialogObject){
+			var scale = dialog.transform.localScale;
+			scale.x = 0;
+			dialog.transform.localScale = scale;
+			scale = dialog.transform.localScale;
+			scale.y = 0;
+			dialog.transform.localScale = scale;
 		}
 
 	}
@@ -57,12 +57,12 @@ public class LevelDialog : MonoBehaviour {
 			DialogObject[dialogId-1].transform.localScale = new Vector3(Mathf.Lerp(DialogObject[dialogId-1].transform.localScale.x, 1, speed*Time.deltaTime), Mathf.Lerp(DialogObject[dialogId-1].transform.localScale.y, 1, speed*Time.deltaTime), 1);
 			if(DialogObject[dialogId-1].transform.localScale.x>=0.995f){
 				SizeUp = false;
-				var x = DialogObject[dialogId-1].transform.localScale;
-				x.x = 1;
-				DialogObject[dialogId-1].transform.localScale = x;
-				x = DialogObject[dialogId-1].transform.localScale;
-				x.y = 1;
-				DialogObject[dialogId-1].transform.localScale = x;
+				var scale = DialogObject[dialogId-1].transform.localScale;
+				scale.x = 1;
+				DialogObject[dialogId-1].transform.localScale = scale;
+				scale = DialogObject[dialogId-1].transform.localScale;
+				scale.y = 1;
+				DialogObject[dialogId-1].transform.localScale = scale;
 			}
 		}
 
@@ -82,10 +82,10 @@ public class LevelDialog : MonoBehaviour {
 	/// the chosen one grows from zero.
 	/// </summary>
 	public virtual void OpenDialog(){
-		foreach(var a in DialogObject){
-			if(a.active){
-				a.transform.localScale = new Vector3(0, 0, 1);
-				a.SetActiveRecursively(false);
+		foreach(var dialog in DialogObject){
+			if(dialog.active){
+				dialog.transform.localScale = new Vector3(0, 0, 1);
+				dialog.SetActiveRecursively(false);
 			}
 		}
 		

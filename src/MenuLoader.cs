@@ -11,10 +11,10 @@ public class MenuLoader : MonoBehaviour
 
     public virtual void OnEnable()
     {
-        StartCoroutine(Comon());
+        StartCoroutine(ShowMenu());
     }
 
-    public virtual IEnumerator Comon()
+    public virtual IEnumerator ShowMenu()
     {
         yield return new WaitForSeconds(0.5f);
 

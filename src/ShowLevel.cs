@@ -11,9 +11,9 @@ public class ShowLevel : MonoBehaviour
 {
        float speed;
 
-       private bool godo;
+       private bool slidingIn;
 
-       private bool gogodo;
+       private bool slidingOut;
 
        public GUIText one;
 
@@ -30,32 +30,32 @@ public class ShowLevel : MonoBehaviour
                      one.text = "Level " + LevelControl.CurLevel;
               else
                      one.text = Slots.selectedSlot;
-              godo = false;
-              gogodo = false;
-              StartCoroutine(go());
+              slidingIn = false;
+              slidingOut = false;
+              StartCoroutine(SlideInLater());
        }
 
-       public virtual IEnumerator go()
+       public virtual IEnumerator SlideInLater()
        {
               yield return new WaitForSeconds(2);
-              godo = true;
+              slidingIn = true;
        }
 
-       public virtual IEnumerator gogo()
+       public virtual IEnumerator SlideOutLater()
        {
               yield return new WaitForSeconds(2);
-              gogodo = true;
+              slidingOut = true;
        }
 
        public virtual void Update()
        {
-              if (godo)
+              if (slidingIn)
                      if (Mathf.Abs(transform.localPosition.x - 1) < 0.01f)
                      {
                             transform.localPosition = (new Vector3
                                                               (1, transform.localPosition.y, transform.localPosition.z));
-                            godo = false;
-                            StartCoroutine(gogo());
+                            slidingIn = false;
+                            StartCoroutine(SlideOutLater());
                      }
                      else
                      {
@@ -68,7 +68,7 @@ public class ShowLevel : MonoBehaviour
                                                                                         transform.localPosition.z
                                                                                         ));
                      }
-              if (gogodo)
+              if (slidingOut)
                      if (Mathf.Abs(transform.localPosition.x - 2) < 0.01f)
                      {
                             // Deactivating stops Update, which ends the animation. The object
