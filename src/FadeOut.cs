@@ -34,9 +34,9 @@ public class FadeOut : MonoBehaviour
 		// Lerp toward zero never reaches it exactly, so fading stops once alpha falls below 0.005.
 		if(Mathf.Abs(guiText.material.color.a-0) >= 0.005f)
 		{
-		float alp = Mathf.Lerp(guiText.material.color.a, 0, Time.deltaTime * speed);
+		float alpha = Mathf.Lerp(guiText.material.color.a, 0, Time.deltaTime * speed);
 				Color fadeColor = guiText.material.color;
-				fadeColor.a = alp;
+				fadeColor.a = alpha;
 				guiText.material.color = fadeColor;
 				}
 		 		else

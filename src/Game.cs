@@ -81,8 +81,8 @@ public class Game : MonoBehaviour
 		// Dialog.Level.
 		if(PreviewLabs.PlayerPrefs.HasKey(key + Dialog.Level))
 		{	
-			string ks = PreviewLabs.PlayerPrefs.GetString(key +Dialog.Level);
-			string[] steps = ks.Split("|"[0]);
+			string record = PreviewLabs.PlayerPrefs.GetString(key +Dialog.Level);
+			string[] steps = record.Split("|"[0]);
 			
 			// Only the step count decides a record; a faster time with equal steps is not saved.
 			if(StepsTaken< int.Parse(steps[0])){	
